@@ -7,10 +7,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using ZoomLa.BLL;
-using ZoomLa.Model;
-using ZoomLa.BLL.Message;
-using ZoomLa.Model.Message;
+using EvreTix.BLL;
+using EvreTix.Model;
+using EvreTix.BLL.Message;
+using EvreTix.Model.Message;
 
 public partial class Guestbook_BaikeEdit : System.Web.UI.Page
 {
@@ -90,7 +90,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
             int i = b_Baike.insert(m_Baike);
             if (i > 0)
             {
-                ZoomLa.Common.function.WriteMessage("提示：提交成功，等待审核......<br/>本页面10秒后自动关闭...也可点击这里手工[<a href='javascript:window.close();'>关闭</a>]", "/guest/Baike/Default.aspx", "");
+                EvreTix.Common.function.WriteMessage("提示：提交成功，等待审核......<br/>本页面10秒后自动关闭...也可点击这里手工[<a href='javascript:window.close();'>关闭</a>]", "/guest/Baike/Default.aspx", "");
             }
             else
             {
