@@ -24,8 +24,9 @@ public sealed class Site : IDisposable
         var start = new ProcessStartInfo("bash", "start.sh") { WorkingDirectory = Root };
         start.Environment["PORT"] = "18080";
         process = Process.Start(start);
-        for (int i = 0; i < 120; i++, Thread.Sleep(1000))
+        for (int i = 0; i < 120 && !process.WaitForExit(1000); i++)
             try { if (Get("BkAlter.aspx", null).Status != 502) return; } catch (HttpRequestException) { }
+        process.Kill(true);
         throw new TimeoutException("the site did not start");
     }
 
