@@ -146,12 +146,13 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
         string btype = txtBtype.Text;
         string extend = txtExtend.Text;
         string reference = txtReference.Text;
-        Response.Write("<script>alert('ssd');</script>");
+        Response.Write("<script>alert('" + HttpUtility.JavaScriptStringEncode(tittle + "\n" + btype + "\n" + extend + "\n" + reference + "\n" + contents) + "');</script>");
     }
 
     protected void lbt_Save_Click(object sender, EventArgs e)
     {
         B_BaikeEdit eb = new B_BaikeEdit();
+        m_UserInfo = b_User.GetLogin();
         string key = Request.QueryString["tittle"];
         SqlParameter[] parameters = { new SqlParameter("key", key) };
         DataTable dt = eb.Sel("Tittle=@key and UserId=" + m_UserInfo.UserID, "", parameters); //搜索
@@ -159,6 +160,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
         if (dt.Rows.Count > 0)
         {
             int id = Convert.ToInt32(dt.Rows[0]["ID"]);
+            medit = eb.SelReturnModel(id);
             medit.Tittle = lblTittle.Text;
             medit.UserId = m_UserInfo.UserID;
             medit.UserName = m_UserInfo.UserName;
