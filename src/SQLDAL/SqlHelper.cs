@@ -64,7 +64,8 @@ namespace EvreTix.SQLDAL
 
         public static int Insert(string table, object model)
         {
-            return ExecuteNonQuery("insert into " + table + " (" + string.Join(",", Columns(model)) + ") values (@" + string.Join(",@", Columns(model)) + ")", model);
+            string[] columns = Columns(model);
+            return ExecuteNonQuery("insert into " + table + " (" + string.Join(",", columns) + ") values (@" + string.Join(",@", columns) + ")", model);
         }
 
         public static bool UpdateByID(string table, object model)
