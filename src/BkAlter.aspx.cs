@@ -93,7 +93,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
                 medit.Btype = txtBtype.Text;
                 medit.Extend = txtExtend.Text;
                 medit.Reference = txtReference.Text;
-                medit.Status = -3;
+                medit.Status = 0;
                 medit.Why = TextBox2.Text;
                 edit.UpdateByID(medit);
             }
@@ -133,17 +133,17 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
             DataTable dt = b_Baike.SelBy(tittle, 1);
             if (dt.Rows.Count > 0)
             {
-                Response.Redirect("Details.aspx?action=new&soure=user&tittle=" + tittle);
+                Response.Redirect("Details.aspx?action=new&soure=user&tittle=" + Server.UrlEncode(tittle));
             }
             else
             {
-                Response.Redirect("Search.aspx?tittle=" + tittle);
+                Response.Redirect("Search.aspx?tittle=" + Server.UrlEncode(tittle));
             }
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)
     {
-        Response.Redirect("Search.aspx?tittle=" + txtAsk.Text.Trim() + "");
+        Response.Redirect("Search.aspx?tittle=" + Server.UrlEncode(txtAsk.Text.Trim()) + "");
     }
     /// <summary>
     /// 保存方法与btnSubmit_Click类似
@@ -153,6 +153,10 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
         if (b_User.CheckLogin())
         {
             m_UserInfo = b_User.GetLogin();
+        }
+        else
+        {
+            Response.Redirect("/User/Login.aspx?ReturnUrl=/Guest/Message/Edit.aspx");
         }
         string tt = Request.QueryString["tittle"].ToString();
         SqlParameter[] parameters = {

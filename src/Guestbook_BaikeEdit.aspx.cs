@@ -36,7 +36,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
             string title = Request.QueryString["tittle"];
             if (!string.IsNullOrEmpty(title))
             {
-                lblTittle.Text = title;
+                lblTittle.Text = Server.HtmlEncode(title);
             }
         }
 
@@ -55,7 +55,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
             m_UserInfo = b_User.GetLogin();//获取用户信息
 
             //百科主表
-            m_Baike.Tittle = Server.HtmlEncode(this.lblTittle.Text);//标题
+            m_Baike.Tittle = this.lblTittle.Text;//标题
             m_Baike.UserId = this.m_UserInfo.UserID;
             m_Baike.UserName = m_UserInfo.UserName;
             m_Baike.AddTime = DateTime.Now;
@@ -75,7 +75,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
 
 
             //编辑历史表
-            medit.Tittle = Server.HtmlEncode(this.lblTittle.Text);//标题
+            medit.Tittle = this.lblTittle.Text;//标题
             medit.UserId = m_UserInfo.UserID;
             medit.UserName = m_UserInfo.UserName;
             medit.EditTime = DateTime.Now;
@@ -99,7 +99,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
         }
         else//未登录
         {
-            Response.Redirect("../../User/Login.aspx?ReturnUrl=" + "/Guest/Baike/Edit.aspx?tittle=" + lblTittle.Text);
+            Response.Redirect("../../User/Login.aspx?ReturnUrl=" + "/Guest/Baike/Edit.aspx?tittle=" + Server.HtmlDecode(lblTittle.Text));
         }
 
 
@@ -113,11 +113,11 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
             DataTable dt = b_Baike.SelBy(userskey, 1);
             if (dt.Rows.Count > 0)
             {
-                Response.Redirect("Details.aspx?action=news&soure=user&tittle=" + userskey);//，转到查看详细页
+                Response.Redirect("Details.aspx?action=news&soure=user&tittle=" + Server.UrlEncode(userskey));//，转到查看详细页
             }
             else
             {
-                Response.Redirect("Search.aspx?tittle=" + userskey);
+                Response.Redirect("Search.aspx?tittle=" + Server.UrlEncode(userskey));
             }
         }
         else
@@ -131,7 +131,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
         string searchkey = txtAsk.Text.Trim();
         if (searchkey != "")
         {
-            Response.Redirect("Search.aspx?tittle=" + searchkey);
+            Response.Redirect("Search.aspx?tittle=" + Server.UrlEncode(searchkey));
         }
         else
         {
@@ -142,7 +142,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
     protected void btnshow_Click(object sender, EventArgs e)
     {
         string contents = Request["code"];
-        string tittle = lblTittle.Text;
+        string tittle = Server.HtmlDecode(lblTittle.Text);
         string btype = txtBtype.Text;
         string extend = txtExtend.Text;
         string reference = txtReference.Text;
@@ -152,6 +152,8 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
     protected void lbt_Save_Click(object sender, EventArgs e)
     {
         B_BaikeEdit eb = new B_BaikeEdit();
+        if (!b_User.CheckLogin())//未登录
+            Response.Redirect("../../User/Login.aspx?ReturnUrl=" + "/Guest/Baike/Edit.aspx?tittle=" + Server.HtmlDecode(lblTittle.Text));
         m_UserInfo = b_User.GetLogin();
         string key = Request.QueryString["tittle"];
         SqlParameter[] parameters = { new SqlParameter("key", key) };
@@ -161,7 +163,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
         {
             int id = Convert.ToInt32(dt.Rows[0]["ID"]);
             medit = eb.SelReturnModel(id);
-            medit.Tittle = lblTittle.Text;
+            medit.Tittle = Server.HtmlDecode(lblTittle.Text);
             medit.UserId = m_UserInfo.UserID;
             medit.UserName = m_UserInfo.UserName;
             medit.EditTime = DateTime.Now;
@@ -174,7 +176,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
         }
         else
         {
-            medit.Tittle = lblTittle.Text;
+            medit.Tittle = Server.HtmlDecode(lblTittle.Text);
             medit.UserId = m_UserInfo.UserID;
             medit.UserName = m_UserInfo.UserName;
             medit.EditTime = DateTime.Now;

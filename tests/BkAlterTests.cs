@@ -36,7 +36,7 @@ public class BkAlterTests
         Assert.Equal($"{uid}|0|<p>new</p>|r|b|e|y", Site.Sql($"select UserId, Status, Contents, Reference, Btype, Extend, Why from BaikeEdit where Tittle='{t}'"));
         site.Post("BkAlter.aspx?tittle=" + t, cookie, "code=again", "TextBox2=z", "btnSubmit=");
         Assert.Equal("3|again", Site.Sql($"select Editnumb, Contents from Baike where Tittle='{t}'"));
-        Assert.Equal("-3|again|z", Site.Sql($"select Status, Contents, Why from BaikeEdit where Tittle='{t}'"));
+        Assert.Equal("0|again|z", Site.Sql($"select Status, Contents, Why from BaikeEdit where Tittle='{t}'"));
     }
 
     [Fact]
@@ -56,6 +56,7 @@ public class BkAlterTests
         string t = Site.NewEntry(1);
         var (cookie, uid, _) = Site.NewUser();
         Assert.Contains("alert('保存成功！')", site.Post("BkAlter.aspx?tittle=" + t, cookie, "code=draft", "__EVENTTARGET=lbt_Save").Body);
+        Assert.StartsWith("/User/Login.aspx", site.Post("BkAlter.aspx?tittle=" + t, null, "code=anonymous", "__EVENTTARGET=lbt_Save").Location);
         Assert.Equal($"{uid}|-3|draft|1", Site.Sql($"select e.UserId, e.Status, e.Contents, b.Status from BaikeEdit e join Baike b using (Tittle) where Tittle='{t}'"));
     }
 

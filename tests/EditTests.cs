@@ -11,8 +11,8 @@ public class EditTests
     public void OpenShowsTheTitleAndTheUser()
     {
         var (cookie, _, name) = Site.NewUser();
-        string body = site.Get("Edit.aspx?tittle=plum", cookie).Body;
-        Assert.Contains("<span id=\"lblTittle\">plum</span>", body);
+        string body = site.Get("Edit.aspx?tittle=List%3CT%3E", cookie).Body;
+        Assert.Contains("<span id=\"lblTittle\">List&lt;T&gt;</span>", body);
         Assert.Contains("display:inherit\">欢迎您，<span id=\"user\">" + name, body);
     }
 
@@ -56,6 +56,7 @@ public class EditTests
         var (cookie, uid, _) = Site.NewUser();
         Assert.Contains("alert('保存成功！')", site.Post("Edit.aspx?tittle=" + t, cookie, "code=first", "__EVENTTARGET=lbt_Save").Body);
         site.Post("Edit.aspx?tittle=" + t, cookie, "code=second", "__EVENTTARGET=lbt_Save");
+        Assert.StartsWith("/User/Login.aspx", site.Post("Edit.aspx?tittle=" + t, null, "code=anonymous", "__EVENTTARGET=lbt_Save").Location);
         Assert.Equal($"{uid}|-3|second", Site.Sql($"select UserId, Status, Contents from BaikeEdit where Tittle='{t}'"));
     }
 }
