@@ -41,15 +41,15 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
             Bind(tittle);
         }
     }
-    protected void Bind(string id)
+    protected void Bind(string tittle)
     {
         SqlParameter[] parameters = {
-            new SqlParameter("key",id)
+            new SqlParameter("key",tittle)
         };
         DataTable dt = b_Baike.Sel(" Tittle =@key and (status>0)", " AddTime desc", parameters);
         if (dt.Rows.Count > 0)
         {
-            lblTittle.Text = id;
+            lblTittle.Text = tittle;
             code.Text = "<br/>" +dt.Rows[0]["Contents"].ToString();
             txtReference.Text = dt.Rows[0]["Reference"].ToString();
             txtBtype.Text = dt.Rows[0]["Btype"].ToString();
@@ -79,9 +79,9 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
             m_Baike.Extend = txtExtend.Text;
             bool Flag = b_Baike.UpdateByID(m_Baike);
 
-            string tt = Request.QueryString["tittle"].ToString();
+            string tittle = Request.QueryString["tittle"].ToString();
             SqlParameter[] parameters = {
-            new SqlParameter("key",tt),new SqlParameter("uid",m_UserInfo.UserID)
+            new SqlParameter("key",tittle),new SqlParameter("uid",m_UserInfo.UserID)
                     };
             DataTable dt = edit.Sel("Tittle=@key and UserId=@uid", "", parameters);
             if (dt.Rows.Count > 0)
@@ -99,7 +99,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
             }
             else
             {
-                medit.Tittle = tt;
+                medit.Tittle = tittle;
                 medit.UserId = m_UserInfo.UserID;
                 medit.UserName = m_UserInfo.UserName;
                 medit.EditTime = DateTime.Now;
@@ -143,7 +143,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
     }
     protected void btnSearch_Click(object sender, EventArgs e)
     {
-        Response.Redirect("Search.aspx?tittle=" + Server.UrlEncode(txtAsk.Text.Trim()) + "");
+        Response.Redirect("Search.aspx?tittle=" + Server.UrlEncode(txtAsk.Text.Trim()));
     }
     /// <summary>
     /// 保存方法与btnSubmit_Click类似
@@ -158,9 +158,9 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
         {
             Response.Redirect("/User/Login.aspx?ReturnUrl=/Guest/Message/Edit.aspx");
         }
-        string tt = Request.QueryString["tittle"].ToString();
+        string tittle = Request.QueryString["tittle"].ToString();
         SqlParameter[] parameters = {
-            new SqlParameter("key",tt),new SqlParameter("uid",m_UserInfo.UserID)
+            new SqlParameter("key",tittle),new SqlParameter("uid",m_UserInfo.UserID)
                     };
         DataTable dt = edit.Sel("Tittle=@key and UserId=@uid", "", parameters);
         if (dt.Rows.Count > 0)
@@ -178,7 +178,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
         }
         else
         {
-            medit.Tittle = tt;
+            medit.Tittle = tittle;
             medit.UserId = m_UserInfo.UserID;
             medit.UserName = m_UserInfo.UserName;
             medit.EditTime = DateTime.Now;
