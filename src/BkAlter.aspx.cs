@@ -94,7 +94,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
                 medit.Extend = txtExtend.Text;
                 medit.Reference = txtReference.Text;
                 medit.Status = 0;
-                medit.Why = TextBox2.Text;
+                medit.Why = txtWhy.Text;
                 edit.UpdateByID(medit);
             }
             else
@@ -108,7 +108,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
                 medit.Reference = txtReference.Text;
                 medit.Extend = txtExtend.Text;
                 medit.Status = 0;
-                medit.Why = TextBox2.Text;
+                medit.Why = txtWhy.Text;
                 edit.insert(medit);
             }
             if (Flag)
@@ -173,7 +173,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
             medit.Extend = txtExtend.Text;
             medit.Reference = txtReference.Text;
             medit.Status = -3;
-            medit.Why = TextBox2.Text;
+            medit.Why = txtWhy.Text;
             edit.UpdateByID(medit);
         }
         else
@@ -187,7 +187,7 @@ public partial class manage_GuestBook_BkAlter : System.Web.UI.Page
             medit.Reference = txtReference.Text;
             medit.Extend = txtExtend.Text;
             medit.Status = -3;
-            medit.Why = TextBox2.Text;
+            medit.Why = txtWhy.Text;
             edit.insert(medit);
         }
         ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('保存成功！');</script>");

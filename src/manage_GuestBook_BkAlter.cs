@@ -27,7 +27,7 @@ public partial class manage_GuestBook_BkAlter {
     
     protected global::System.Web.UI.WebControls.TextBox txtExtend;
     
-    protected global::System.Web.UI.WebControls.TextBox TextBox2;
+    protected global::System.Web.UI.WebControls.TextBox txtWhy;
     
     protected global::System.Web.UI.WebControls.TextBox txtSupplyment;
     

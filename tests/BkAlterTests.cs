@@ -30,11 +30,11 @@ public class BkAlterTests
     {
         string t = Site.NewEntry(1);
         var (cookie, uid, _) = Site.NewUser();
-        var answer = site.Post("BkAlter.aspx?tittle=" + t, cookie, "code=<p>new</p>", "txtReference=r", "txtBtype=b", "txtExtend=e", "TextBox2=y", "btnSubmit=");
+        var answer = site.Post("BkAlter.aspx?tittle=" + t, cookie, "code=<p>new</p>", "txtReference=r", "txtBtype=b", "txtExtend=e", "txtWhy=y", "btnSubmit=");
         Assert.Contains("url=/Guest/Baike/Default.aspx", answer.Body);
         Assert.Equal("3|2|<p>new</p>|r|b|e", Site.Sql($"select Status, Editnumb, Contents, Reference, Btype, Extend from Baike where Tittle='{t}'"));
         Assert.Equal($"{uid}|0|<p>new</p>|r|b|e|y", Site.Sql($"select UserId, Status, Contents, Reference, Btype, Extend, Why from BaikeEdit where Tittle='{t}'"));
-        site.Post("BkAlter.aspx?tittle=" + t, cookie, "code=again", "TextBox2=z", "btnSubmit=");
+        site.Post("BkAlter.aspx?tittle=" + t, cookie, "code=again", "txtWhy=z", "btnSubmit=");
         Assert.Equal("3|again", Site.Sql($"select Editnumb, Contents from Baike where Tittle='{t}'"));
         Assert.Equal("0|again|z", Site.Sql($"select Status, Contents, Why from BaikeEdit where Tittle='{t}'"));
     }

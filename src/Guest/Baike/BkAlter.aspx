@@ -22,7 +22,7 @@
     <p>参考资料：<asp:TextBox ID="txtReference" runat="server" /></p>
     <p>开放分类：<asp:TextBox ID="txtBtype" runat="server" /></p>
     <p>扩展阅读：<asp:TextBox ID="txtExtend" runat="server" /></p>
-    <p>修改原因：<asp:TextBox ID="TextBox2" runat="server" /></p>
+    <p>修改原因：<asp:TextBox ID="txtWhy" runat="server" /></p>
     <p>补充说明：<asp:TextBox ID="txtSupplyment" runat="server" /></p>
     <asp:Button ID="btnSubmit" runat="server" Text="提交" OnClick="btnSubmit_Click" />
     </form>
