@@ -151,18 +151,17 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
 
     protected void lbt_Save_Click(object sender, EventArgs e)
     {
-        B_BaikeEdit eb = new B_BaikeEdit();
         if (!b_User.CheckLogin())//未登录
             Response.Redirect("../../User/Login.aspx?ReturnUrl=" + "/Guest/Baike/Edit.aspx?tittle=" + Server.HtmlDecode(lblTittle.Text));
         m_UserInfo = b_User.GetLogin();
         string key = Request.QueryString["tittle"];
         SqlParameter[] parameters = { new SqlParameter("key", key) };
-        DataTable dt = eb.Sel("Tittle=@key and UserId=" + m_UserInfo.UserID, "", parameters); //搜索
+        DataTable dt = bedit.Sel("Tittle=@key and UserId=" + m_UserInfo.UserID, "", parameters); //搜索
         ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('保存成功！');</script>");
         if (dt.Rows.Count > 0)
         {
             int id = Convert.ToInt32(dt.Rows[0]["ID"]);
-            medit = eb.SelReturnModel(id);
+            medit = bedit.SelReturnModel(id);
             medit.Tittle = Server.HtmlDecode(lblTittle.Text);
             medit.UserId = m_UserInfo.UserID;
             medit.UserName = m_UserInfo.UserName;
@@ -172,7 +171,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
             medit.Reference = txtReference.Text;
             medit.Btype = txtBtype.Text;
             medit.Extend = txtExtend.Text;
-            eb.UpdateByID(medit);
+            bedit.UpdateByID(medit);
         }
         else
         {
@@ -185,7 +184,7 @@ public partial class Guestbook_BaikeEdit : System.Web.UI.Page
             medit.Reference = txtReference.Text;
             medit.Btype = txtBtype.Text;
             medit.Extend = txtExtend.Text;
-            eb.insert(medit);
+            bedit.insert(medit);
         }
         ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('保存成功！');</script>");
     }
