@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 1 to 5 of the entry-edit page.</summary>
+/// <summary>The entry-edit page, BkAlter.aspx.</summary>
 [Collection("site")]
 public class BkAlterTests
 {

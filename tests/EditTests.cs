@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 6 to 11 of the new-entry page.</summary>
+/// <summary>The new-entry page, Edit.aspx.</summary>
 [Collection("site")]
 public class EditTests
 {
